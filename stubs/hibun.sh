@@ -35,22 +35,20 @@ enc|enc_b64|enc_nomagic|enc_b64_nomagic|dec|dec_b64|dec_nomagic|dec_b64_nomagic)
 	tmp="$out.hibun$$"
 	trap 'rm -rf "$work" "$tmp"' EXIT
 	if [[ $cmd == enc* ]]; then
-		openssl enc -e "-$algo" -pbkdf2 -pass env:HIBUN_PW -in "$in" -out "$work/c" || exit 1
+		c="$work/c"
+		openssl enc -e "-$algo" -pbkdf2 -pass env:HIBUN_PW -in "$in" -out "$c" || exit 1
 		# _nomagic: the salt stays, the "Salted__" before it goes
-		[[ $cmd == *_nomagic ]] && { tail -c +9 "$work/c" > "$work/n" && mv "$work/n" "$work/c" || exit 1; }
+		[[ $cmd == *_nomagic ]] && { tail -c +9 "$c" > "$work/n" || exit 1; c="$work/n"; }
 		if [[ $cmd == *_b64* ]]; then
-			openssl base64 -in "$work/c" -out "$tmp" || exit 1
+			openssl base64 -in "$c" -out "$tmp" || exit 1
 		else
-			mv "$work/c" "$tmp" || exit 1
+			mv "$c" "$tmp" || exit 1
 		fi
 	else
-		if [[ $cmd == *_b64* ]]; then
-			openssl base64 -d -in "$in" -out "$work/c" || exit 1
-		else
-			cp "$in" "$work/c" || exit 1
-		fi
-		[[ $cmd == *_nomagic ]] && { { printf 'Salted__' && cat "$work/c"; } > "$work/n" && mv "$work/n" "$work/c" || exit 1; }
-		openssl enc -d "-$algo" -pbkdf2 -pass env:HIBUN_PW -in "$work/c" -out "$tmp" 2> "$work/e" || fail "復号できません（パスワードか形式が違います）"
+		c="$in"
+		[[ $cmd == *_b64* ]] && { openssl base64 -d -in "$c" -out "$work/c" || exit 1; c="$work/c"; }
+		[[ $cmd == *_nomagic ]] && { { printf 'Salted__' && cat "$c"; } > "$work/n" || exit 1; c="$work/n"; }
+		openssl enc -d "-$algo" -pbkdf2 -pass env:HIBUN_PW -in "$c" -out "$tmp" 2> /dev/null || fail "復号できません（パスワードか形式が違います）"
 	fi
 	mv "$tmp" "$out" || exit 1
 	;;
@@ -87,14 +85,11 @@ sr|sr_b64)
 	tmp="$out.hibun$$"
 	trap 'rm -rf "$work" "$tmp"' EXIT
 	for s in "$share1" "$share2"; do
-		if [[ $cmd == sr_b64 ]]; then
-			openssl base64 -d -in "$s" -out "$work/t" || exit 1
-		else
-			cp "$s" "$work/t" || exit 1
-		fi
-		n=$(head -c 3 "$work/t")
+		t="$s"
+		[[ $cmd == sr_b64 ]] && { openssl base64 -d -in "$s" -out "$work/t" || exit 1; t="$work/t"; }
+		n=$(head -c 3 "$t")
 		[[ $n =~ ^[0-9]{3}$ ]] || fail "分散ファイルではありません: $s"
-		tail -c +4 "$work/t" > "$work/s.$n" || exit 1
+		tail -c +4 "$t" > "$work/s.$n" || exit 1
 	done
 	[[ $(ls "$work"/s.* | wc -l) == "$threshold" ]] || fail "同じ分散ファイルからは復元できません"
 	gfcombine -o "$tmp" "$work"/s.* || exit 1
