@@ -89,10 +89,9 @@ namespace hibunform.Tests
 			File.WriteAllText(file, "a");
 			Directory.CreateDirectory(folder);
 			ListView list = Field<ListView>("listView1");
-			MethodInfo addInputFiles = typeof(Form1).GetMethod("addInputFiles", BindingFlags.NonPublic | BindingFlags.Instance);
 			list.Items.Clear();
 
-			addInputFiles.Invoke(form, new object[] { new[] { file, folder, file } });
+			Invoke("addInputFiles", new object[] { new[] { file, folder, file } });
 
 			Assert.Equal(new[] { "a.txt", "folder" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
 			Assert.Equal(dir, list.Items[1].SubItems[1].Text);
@@ -100,7 +99,7 @@ namespace hibunform.Tests
 			Assert.True(Field<RadioButton>("radioButtonENC").Checked);
 			Assert.True(Field<RadioButton>("radioButtonSSNo").Checked);
 
-			addInputFiles.Invoke(form, new object[] { new[] { Path.Combine(dir, "x.txt.enc2") } });
+			Invoke("addInputFiles", new object[] { new[] { Path.Combine(dir, "x.txt.enc2") } });
 
 			Assert.True(Field<RadioButton>("radioButtonDEC").Checked);
 			Assert.True(Field<RadioButton>("radioButtonSS22").Checked);
