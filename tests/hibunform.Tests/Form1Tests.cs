@@ -184,17 +184,17 @@ namespace hibunform.Tests
 		{
 			byte[] data = new byte[3000];
 			new Random(1).NextBytes(data);
-			File.WriteAllBytes(In("a.txt"), data);
+			File.WriteAllBytes(In("秘密.txt"), data);
 
-			Assert.StartsWith("OK", EncDec(new { infile = new[] { In("a.txt") }, encdec = "enc", algo, base64, nomagic }));
+			Assert.StartsWith("OK", EncDec(new { infile = new[] { In("秘密.txt") }, encdec = "enc", algo, base64, nomagic }));
 
-			byte[] enc = File.ReadAllBytes(In("a.txt.enc"));
+			byte[] enc = File.ReadAllBytes(In("秘密.txt.enc"));
 			Assert.Equal(base64 == "no" && nomagic == "", Encoding.ASCII.GetString(enc, 0, 8) == "Salted__");
 			Assert.Equal(base64 == "yes", Encoding.ASCII.GetString(enc).Trim('\n').All(c => char.IsLetterOrDigit(c) || "+/=\n".Contains(c)));
 
 			string outdir = OutDir("out");
-			Assert.StartsWith("OK", EncDec(new { infile = new[] { In("a.txt.enc") }, encdec = "dec", algo, base64, nomagic, outdir1 = outdir }));
-			Assert.Equal(data, File.ReadAllBytes(Path.Combine(outdir, "a.txt")));
+			Assert.StartsWith("OK", EncDec(new { infile = new[] { In("秘密.txt.enc") }, encdec = "dec", algo, base64, nomagic, outdir1 = outdir }));
+			Assert.Equal(data, File.ReadAllBytes(Path.Combine(outdir, "秘密.txt")));
 		}
 
 		[Fact]
@@ -256,7 +256,8 @@ namespace hibunform.Tests
 			Assert.Equal("old", File.ReadAllText(In("b.txt.enc")));
 
 			string outdir = OutDir("out");
-			result = EncDec(new { infile = new[] { In("a.txt.enc") }, encdec = "dec", outdir1 = outdir, passwd = "違う" });
+			// 同じ長さの違う日本語のパスワード（UTF-8 でないロケールでは、どちらも「?????」になって通ってしまう）
+			result = EncDec(new { infile = new[] { In("a.txt.enc") }, encdec = "dec", outdir1 = outdir, passwd = "パスワート" });
 			Assert.Contains("◆暗復号処理にてエラーが発生したファイル\r\n" + In("a.txt.enc") + "\r\n", result);
 
 			// 分割ファイルからでも、復元した一時ファイルを残さない
