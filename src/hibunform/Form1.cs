@@ -12,7 +12,7 @@ namespace hibunform
 	{
 		const int infileCtMax = 256;
 		bool doingEncNow;
-		static DoEncDecDelegate dth;
+		static DoEncDecDelegate doEncDecCaller;
 		static IAsyncResult ar;
 		static Timer timer;
 
@@ -589,7 +589,7 @@ namespace hibunform
 			if (ar.IsCompleted)
 			{
 				timer.Enabled = false;
-				string methodResult = dth.EndInvoke(ar);
+				string methodResult = doEncDecCaller.EndInvoke(ar);
 
 				if (methodResult.StartsWith("OK") || methodResult.StartsWith("WARN"))
 				{
@@ -787,8 +787,8 @@ namespace hibunform
 
 
 			long totalsize = 0;
-			bool isincmysfld = false;
-			bool isincmyszipfle = false;
+			bool includesFolder = false;
+			bool includesEncryptedZip = false;
 			if (infile.Length == 0)
 			{
 				errorList.Add("入力ファイルが指定されていません。");
@@ -798,7 +798,7 @@ namespace hibunform
 				try {
 					if (Directory.Exists(infile[i]))
 					{
-						isincmysfld = true;
+						includesFolder = true;
 						totalsize = totalsize + getDirectorySize(new DirectoryInfo(infile[i]));
 					}
 					else if (!File.Exists(infile[i]))
@@ -816,7 +816,7 @@ namespace hibunform
 						    infile[i].EndsWith(".zip.enc2") ||
 						    infile[i].EndsWith(".zip.enc3"))
 						{
-							isincmyszipfle = true;
+							includesEncryptedZip = true;
 						}
 						FileInfo fileInf = new FileInfo(infile[i]);
 						totalsize = totalsize + fileInf.Length;
@@ -842,7 +842,7 @@ namespace hibunform
 				}
 			}
 
-			if (isincmysfld)
+			if (includesFolder)
 			{
 				if (encdec == "dec")
 				{
@@ -870,7 +870,7 @@ namespace hibunform
 			}
 
 			bool toUnZip = false;
-			if (isincmyszipfle && encdec == "dec" && MessageBox.Show("暗号化されたzipファイルの復号化後に、zip解凍しますか（PW保護されたzipファイルは解凍できません）？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+			if (includesEncryptedZip && encdec == "dec" && MessageBox.Show("暗号化されたzipファイルの復号化後に、zip解凍しますか（PW保護されたzipファイルは解凍できません）？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				toUnZip = true;
 			}
@@ -956,27 +956,27 @@ namespace hibunform
 				return;
 			}
 
-			InputValues dummy1 = new InputValues();
-			dummy1.infile = infile;
-			dummy1.infilePair = infilePair;
-			dummy1.encdec = encdec;
-			dummy1.algo = algo;
-			dummy1.nomagic = nomagic;
-			dummy1.ss = ss;
-			dummy1.base64 = base64;
-			dummy1.outdir1 = outdir1;
-			dummy1.outdir2 = outdir2;
-			dummy1.outdir3 = outdir3;
-			dummy1.passwd = passwd;
-			dummy1.toUnZip = toUnZip;
+			InputValues inputValues = new InputValues();
+			inputValues.infile = infile;
+			inputValues.infilePair = infilePair;
+			inputValues.encdec = encdec;
+			inputValues.algo = algo;
+			inputValues.nomagic = nomagic;
+			inputValues.ss = ss;
+			inputValues.base64 = base64;
+			inputValues.outdir1 = outdir1;
+			inputValues.outdir2 = outdir2;
+			inputValues.outdir3 = outdir3;
+			inputValues.passwd = passwd;
+			inputValues.toUnZip = toUnZip;
 
 
 			//---------------------------
 			// 暗号処理
 			//---------------------------
 
-			dth = new DoEncDecDelegate(doEncDec);
-			ar = dth.BeginInvoke(dummy1, null, null);
+			doEncDecCaller = new DoEncDecDelegate(doEncDec);
+			ar = doEncDecCaller.BeginInvoke(inputValues, null, null);
 			timer = new Timer();
 			timer.Interval = 500;
 			timer.Tick += new EventHandler(ckEncDecFinish);
