@@ -1002,28 +1002,28 @@ namespace hibunform
 			string passwd = iv.passwd;
 			bool toUnZip = iv.toUnZip;
 
-			//ログインタイトル
-			string logintit = encdec;
-			string ssLogintit = "";
+			//hibun.exe に渡す処理の種類
+			string encdecMode = encdec;
+			string ssMode = "";
 			if (ss != "no" && encdec == "enc")
 			{
-				ssLogintit = "ss";
+				ssMode = "ss";
 			}
 			else if (ss != "no" && encdec == "dec")
 			{
-				ssLogintit = "sr";
+				ssMode = "sr";
 			}
 			if (ss == "no" && base64 == "yes")
 			{
-				logintit = logintit + "_b64";
+				encdecMode = encdecMode + "_b64";
 			}
 			if (ss != "no" && base64 == "yes")
 			{
-				ssLogintit = ssLogintit + "_b64";
+				ssMode = ssMode + "_b64";
 			}
 			if (nomagic == "yes")
 			{
-				logintit = logintit + "_nomagic";
+				encdecMode = encdecMode + "_nomagic";
 			}
 
 			List<string> failList = new List<string>();
@@ -1084,10 +1084,10 @@ namespace hibunform
 					}
 					string[] outfile = new string[outfileCnt];
 					
-					string repf1 = "";
+					string ssTmpFile = "";
 					if (ss != "no")
 					{
-						repf1 = Path.GetTempFileName();
+						ssTmpFile = Path.GetTempFileName();
 					}
 
 					string infile_d = Path.GetDirectoryName(infile[i]);
@@ -1158,18 +1158,18 @@ namespace hibunform
 						{
 							Process p;
 							p = Process.Start(psInfo);
-							p.StandardInput.Write(ssLogintit + "\n");
+							p.StandardInput.Write(ssMode + "\n");
 							p.StandardInput.Write("2\n");
-							p.StandardInput.Write(repf1 + "\n");
+							p.StandardInput.Write(ssTmpFile + "\n");
 							p.StandardInput.Write(infile[i] + "\n");
 							p.StandardInput.Write(infilePair[i] + "\n");
 							string result = p.StandardError.ReadToEnd();
 							p.WaitForExit();
 							if (result.Length > 0 || p.ExitCode != 0)
 							{
-								if (File.Exists(repf1))
+								if (File.Exists(ssTmpFile))
 								{
-									hibunDeleteFile(repf1);
+									hibunDeleteFile(ssTmpFile);
 								}
 								ssfail.Add(infile[i]);
 								proc = true;
@@ -1181,12 +1181,12 @@ namespace hibunform
 						{
 							Process p;
 							p = Process.Start(psInfo);
-							p.StandardInput.Write(logintit + "\n");
+							p.StandardInput.Write(encdecMode + "\n");
 							p.StandardInput.Write(algo + "\n");
 							p.StandardInput.Write(passwd + "\n");
 							if (ss != "no" && encdec == "dec")
 							{
-								p.StandardInput.Write(repf1 + "\n");
+								p.StandardInput.Write(ssTmpFile + "\n");
 							}
 							else
 							{
@@ -1194,7 +1194,7 @@ namespace hibunform
 							}
 							if (ss != "no" && encdec == "enc")
 							{
-								p.StandardInput.Write(repf1 + "\n");
+								p.StandardInput.Write(ssTmpFile + "\n");
 							}
 							else
 							{
@@ -1202,9 +1202,9 @@ namespace hibunform
 							}
 							string result = p.StandardError.ReadToEnd();
 							p.WaitForExit();
-							if (repf1 != "" && encdec == "dec" && File.Exists(repf1))
+							if (ssTmpFile != "" && encdec == "dec" && File.Exists(ssTmpFile))
 							{
-								hibunDeleteFile(repf1);
+								hibunDeleteFile(ssTmpFile);
 							}
 							if (result.Length > 0 || p.ExitCode != 0)
 							{
@@ -1222,7 +1222,7 @@ namespace hibunform
 						{
 							Process p;
 							p = Process.Start(psInfo);
-							p.StandardInput.Write(ssLogintit + "\n");
+							p.StandardInput.Write(ssMode + "\n");
 							p.StandardInput.Write("2\n");
 							if (ss == "22")
 							{
@@ -1232,7 +1232,7 @@ namespace hibunform
 							{
 								p.StandardInput.Write("3\n");
 							}
-							p.StandardInput.Write(repf1 + "\n");
+							p.StandardInput.Write(ssTmpFile + "\n");
 							p.StandardInput.Write(outfile[0] + "\n");
 							p.StandardInput.Write(outfile[1] + "\n");
 							if (ss == "23")
@@ -1241,9 +1241,9 @@ namespace hibunform
 							}
 							string result = p.StandardError.ReadToEnd();
 							p.WaitForExit();
-							if (File.Exists(repf1))
+							if (File.Exists(ssTmpFile))
 							{
-								hibunDeleteFile(repf1);
+								hibunDeleteFile(ssTmpFile);
 							}
 							if (result.Length > 0 || p.ExitCode != 0)
 							{
