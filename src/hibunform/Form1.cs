@@ -946,9 +946,9 @@ namespace hibunform
 			if (errorList.Count > 0)
 			{
 				string tmpstr = "";
-				for (int i = 0; i < errorList.ToArray().Length; i++)
+				for (int i = 0; i < errorList.Count; i++)
 				{
-					tmpstr = tmpstr + "・" + errorList.ToArray()[i] + "\r\n";
+					tmpstr = tmpstr + "・" + errorList[i] + "\r\n";
 				}
 				MessageBox.Show("下記のエラーが確認されました。\r\n\r\n" + tmpstr, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				
@@ -1312,9 +1312,9 @@ namespace hibunform
 			}
 			
 			//後始末(zipファイル・zipファイルの復号が、前からあったデータの上書きになったならばそのままほっとくしかない・・・暗号はできているので許して)
-			for (int i = 0; i < tmpfiles.ToArray().Length; i++)
+			for (int i = 0; i < tmpfiles.Count; i++)
 			{
-				hibunDeleteFile(tmpfiles.ToArray()[i]);
+				hibunDeleteFile(tmpfiles[i]);
 			}
 
 			//----------------
@@ -1331,7 +1331,7 @@ namespace hibunform
 				summary = summary + "\r\n◆正常に処理されたファイル\r\n";
 				for (int i = 0; i < successList.Count; i++)
 				{
-					summary = summary + successList.ToArray()[i] + "\r\n";
+					summary = summary + successList[i] + "\r\n";
 				}
 			}
 			else
@@ -1345,7 +1345,7 @@ namespace hibunform
 				summary = summary + "\r\n◆出力ファイルが既に存在するためスキップされたファイル\r\n";
 				for (int i = 0; i < outfileExistsError.Count; i++)
 				{
-					summary = summary + outfileExistsError.ToArray()[i] + "\r\n";
+					summary = summary + outfileExistsError[i] + "\r\n";
 				}
 			}
 			if (otherError.Count > 0)
@@ -1354,7 +1354,7 @@ namespace hibunform
 				summary = summary + "\r\n◆その他の理由でスキップされたファイル\r\n";
 				for (int i = 0; i < otherError.Count; i++)
 				{
-					summary = summary + otherError.ToArray()[i] + "\r\n";
+					summary = summary + otherError[i] + "\r\n";
 				}
 			}
 			if (ssfail.Count > 0)
@@ -1363,7 +1363,7 @@ namespace hibunform
 				summary = summary + "\r\n◆秘密分散処理にてエラーが発生したファイル\r\n";
 				for (int i = 0; i < ssfail.Count; i++)
 				{
-					summary = summary + ssfail.ToArray()[i] + "\r\n";
+					summary = summary + ssfail[i] + "\r\n";
 				}
 			}
 			if (encdecfail.Count > 0)
@@ -1372,7 +1372,7 @@ namespace hibunform
 				summary = summary + "\r\n◆暗復号処理にてエラーが発生したファイル\r\n";
 				for (int i = 0; i < encdecfail.Count; i++)
 				{
-					summary = summary + encdecfail.ToArray()[i] + "\r\n";
+					summary = summary + encdecfail[i] + "\r\n";
 				}
 			}
 			if (failList.Count > 0)
@@ -1381,7 +1381,7 @@ namespace hibunform
 				summary = summary + "\r\n◆zip関連処理にてエラーが発生したファイル\r\n";
 				for (int i = 0; i < failList.Count; i++)
 				{
-					summary = summary + failList.ToArray()[i] + "\r\n";
+					summary = summary + failList[i] + "\r\n";
 				}
 			}
 			if (warn)
