@@ -1141,6 +1141,12 @@ namespace hibunform
 						}
 					}
 					
+					//スキップするファイルの一時ファイルを削除
+					if (proc && File.Exists(ssTmpFile))
+					{
+						hibunDeleteFile(ssTmpFile);
+					}
+
 					//----------------
 					//実行
 					//----------------
@@ -1211,6 +1217,10 @@ namespace hibunform
 								if (File.Exists(outfile[0]))
 								{
 									hibunDeleteFile(outfile[0]);
+								}
+								if (File.Exists(ssTmpFile))
+								{
+									hibunDeleteFile(ssTmpFile);
 								}
 								encdecfail.Add(infile[i]);
 								proc = true;
