@@ -243,7 +243,9 @@ namespace hibunform
 			                    (uint)Marshal.SizeOf(shfi),
 			                    flags);
 
-			return Icon.FromHandle(shfi.hIcon);
+			Icon icon = (Icon)Icon.FromHandle(shfi.hIcon).Clone();
+			Win32.DestroyIcon(shfi.hIcon);
+			return icon;
 		}
 
 		//----------------------------------------------------------------
